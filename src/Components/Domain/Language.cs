@@ -1,0 +1,43 @@
+using System;
+using System.Globalization;
+using DotNetNuke.ComponentModel.DataAnnotations;
+using DotNetNuke.Services.Localization;
+using AlteLor.Modules.RalbeVik.Localizations;
+
+namespace AlteLor.Modules.RalbeVik.Components.Domain
+{
+    [PrimaryKey("Id")]
+    [TableName("AlteLor_JL_Language")]
+    public class Language : DomainObject
+    {
+        private bool _isEditButton;
+        private string _editButton;
+
+        [IgnoreColumn]
+        public string EditButton
+        {
+            get
+            {
+                if (_isEditButton || !String.IsNullOrEmpty(_editButton)) return _editButton;
+
+                _editButton =
+                    "<img id='languageEdit_" + Id.ToString(CultureInfo.InvariantCulture) + "' src='/DesktopModules/RalbeVik/Images/Icons/edit.png' title='" +
+                    Localization.GetString("Edit.Text", MiscLocalization.ResourceFile) + "' alt='" +
+                    Localization.GetString("Edit.Text", MiscLocalization.ResourceFile) + "' />";
+
+                return _editButton;
+            }
+            set
+            {
+                _isEditButton = true;
+                _editButton = value;
+            }
+        }
+
+        public int PortalId { get; set; }
+
+        public String LanguageName { get; set; }
+
+        public String LocalizationValue { get; set; }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Linq;
+using DotNetNuke.Entities.Host;
+using DotNetNuke.Services.Localization;
+using DotNetNuke.Services.Mail;
+using AlteLor.Modules.RalbeVik.Components.Domain;
+using AlteLor.Modules.RalbeVik.Localizations;
+
+namespace AlteLor.Modules.RalbeVik.Components
+{
+    public class EmailHandling
+    {
+        public static void SendEmail(String sendToAddress, String ccAddress, String bccAddress, String subject, String mailBody, String files)
+        {
+            if (files != "")
+            {
+                String allLinkedFiles = files.TrimEnd('|');
+                
+                string[] filesIds = allLinkedFiles.Split('|');
+                    
+                string[] attachmentFiles = filesIds.Select(filId => FileHandling.GetPhysicalPath(Convert.ToInt32(filId))).ToArray();
+
+                Mail.SendMail(Host.HostEmail, sendToAddress, ccAddress, bccAddress, MailPriority.Normal, subject, MailFormat.Text, System.Text.Encoding.UTF8, mailBody, attachmentFiles,
+                      Host.SMTPServer, "1", Host.SMTPUsername, Host.SMTPPassword, Host.EnableSMTPSSL);
+            }
+            else
+            {
+                Mail.SendMail(Host.HostEmail, sendToAddress, ccAddress, bccAddress, MailPriority.Normal, subject, MailFormat.Text, System.Text.Encoding.UTF8, mailBody, "",
+                      Host.SMTPServer, "1", Host.SMTPUsername, Host.SMTPPassword, Host.EnableSMTPSSL);
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using DotNetNuke.Entities.Modules;
+
+namespace AlteLor.Modules.RalbeVik
+{
+    public class RalbeVikModuleBase : PortalModuleBase
+    {
+    }
+}
