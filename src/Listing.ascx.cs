@@ -7,7 +7,6 @@ using DotNetNuke.Entities.Modules.Actions;
 using DotNetNuke.Security;
 using DotNetNuke.Services.Exceptions;
 using DotNetNuke.Services.Localization;
-using DotNetNuke.UI.Utilities;
 using AlteLor.Modules.RalbeVik.Components;
 using AlteLor.Modules.RalbeVik.Components.Domain;
 using AlteLor.Modules.RalbeVik.Components.Repository;
@@ -76,7 +75,7 @@ namespace AlteLor.Modules.RalbeVik
             if (!(AreaCodeController.Exist(Language) || JobCategoryController.Exist(Language) || JobTypeController.Exist(Language)) || 
                 JobListingController.GetAll(this.Language, this.PortalId).Where(c=>c.IsActive && c.PortalId == this.PortalId).Count() == 0)
             {
-                Setting setting = SettingController.GetByName("DefaultLanguage", this.PortalId);
+                Components.Domain.Setting setting = SettingController.GetByName("DefaultLanguage", this.PortalId);
 
                 if (setting == null)
                 {
@@ -90,9 +89,9 @@ namespace AlteLor.Modules.RalbeVik
                 }
             }
 
-            Setting settingAreaCode = SettingController.GetByName("ActivateAreaCodeSearch", this.PortalId);
-            Setting settingJobCategory = SettingController.GetByName("ActivateJobCategorySearch", this.PortalId);
-            Setting settingJobType = SettingController.GetByName("ActivateJobTypeSearch", this.PortalId);
+            Components.Domain.Setting settingAreaCode = SettingController.GetByName("ActivateAreaCodeSearch", this.PortalId);
+            Components.Domain.Setting settingJobCategory = SettingController.GetByName("ActivateJobCategorySearch", this.PortalId);
+            Components.Domain.Setting settingJobType = SettingController.GetByName("ActivateJobTypeSearch", this.PortalId);
             
             if (settingAreaCode != null)
             {

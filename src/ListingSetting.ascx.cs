@@ -13,9 +13,6 @@ using AlteLor.Modules.RalbeVik.Components.Repository;
 using AlteLor.Modules.RalbeVik.Components.Domain;
 using AlteLor.Modules.RalbeVik.Helper;
 using AlteLor.Modules.RalbeVik.Localizations;
-using DotNetNuke.UI.Skins.Controls;
-using DotNetNuke.UI.Skins.EventArgs;
-using DotNetNuke.UI.WebControls;
 
 #endregion Using Directives
 

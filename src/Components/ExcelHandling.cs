@@ -4,7 +4,6 @@ using System.Data;
 using System.Security.Policy;
 using System.Web;
 using System.Web.UI;
-using DotNetNuke.Common.Controls;
 using DotNetNuke.Services.Localization;
 using GemBox.Spreadsheet;
 using AlteLor.Modules.RalbeVik.Components.Domain;

@@ -101,7 +101,7 @@ public partial class EditListing : RalbeVikModuleBase
 
         if (string.IsNullOrEmpty(_languageCode) || _languageCode == "-")
         {
-            Setting settingQuery = SettingController.GetByName("DefaultLanguage", this.PortalId);
+            Components.Domain.Setting settingQuery = SettingController.GetByName("DefaultLanguage", this.PortalId);
             _languageCode = settingQuery.SettingValue;
         }
 

@@ -7,6 +7,7 @@ using DotNetNuke.Entities.Users;
 using DotNetNuke.Services.Localization;
 namespace AlteLor.Modules.RalbeVik.Components.Repository
 {
+    using Setting = AlteLor.Modules.RalbeVik.Components.Domain.Setting;
     public class SettingController : GenericController<Setting>
     {
 

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Web;
 using DotNetNuke.ComponentModel.DataAnnotations;
 using DotNetNuke.Services.Localization;
-using DotNetNuke.UI.Modules;
 using AlteLor.Modules.RalbeVik.Components.Repository;
 using AlteLor.Modules.RalbeVik.Localizations;
 
@@ -62,7 +61,7 @@ namespace AlteLor.Modules.RalbeVik.Components.Domain
             get
             {
                 return "<a style='color: #333333!important;' href='/Portals/" + CurrentPortalId.ToString(CultureInfo.InvariantCulture) +
-                       "/talsaVan/" + HttpUtility.HtmlEncode(FileHandling.GetFileName(Convert.ToInt32(FileUrl.Replace("FileID=", "")))) +
+                       "/hflJobListing/" + HttpUtility.HtmlEncode(FileHandling.GetFileName(Convert.ToInt32(FileUrl.Replace("FileID=", "")))) +
                        "' target='_blank'>" + HttpUtility.HtmlEncode(FileName) + "</a>";
             }
         }

@@ -10,10 +10,10 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using DotNetNuke.Entities.Portals;
 using DotNetNuke.Services.Localization;
-using Setting = AlteLor.Modules.RalbeVik.Components.Domain.Setting;
 #endregion
 
 namespace AlteLor.Modules.RalbeVik.Components {
+    using Setting = AlteLor.Modules.RalbeVik.Components.Domain.Setting;
     public class PdfContent {
         public static Font NormalFont {
             get { return new Font(Font.HELVETICA, 11, Font.NORMAL, Color.BLACK); }

@@ -1,10 +1,8 @@
 using System.Web.UI.WebControls;
 using DotNetNuke.Common;
-using DotNetNuke.Entities.Controllers;
 using DotNetNuke.Entities.Modules;
 using AlteLor.Modules.RalbeVik.Components.Domain;
 using AlteLor.Modules.RalbeVik.Components.Repository;
-using AlteLor.Modules.RalbeVik.Constants;
 
 namespace AlteLor.Modules.RalbeVik.Components.Controller
 {

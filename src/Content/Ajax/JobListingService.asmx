@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="AlteLor.Modules.RalbeVik.Ajax.JobListingService" %>
