@@ -56,10 +56,18 @@ namespace DotNetNuke.Services.Exceptions
 {
     public class Exceptions
     {
-        /// <summary>Shows the error in the module's place.</summary>
+        /// <summary>Shows the error in the module's place, beside it (a view with code blocks draws no added controls).</summary>
         public static void ProcessModuleLoadException(Control ctrl, Exception exc)
         {
-            ctrl.Controls.Add(new LiteralControl("<div class='dnnFormMessage dnnFormError'>Error: " + HttpUtility.HtmlEncode(exc.Message) + "</div>"));
+            var message = new LiteralControl("<div class='dnnFormMessage dnnFormError'>Error: " + HttpUtility.HtmlEncode(exc.Message) + "</div>");
+            if (ctrl.Parent != null)
+            {
+                ctrl.Parent.Controls.AddAt(ctrl.Parent.Controls.IndexOf(ctrl) + 1, message);
+            }
+            else
+            {
+                ctrl.Controls.Add(message);
+            }
         }
     }
 }
@@ -87,7 +95,7 @@ namespace DotNetNuke.Services.Mail
             return SendMail(mailFrom, mailTo, cc, bcc, priority, subject, bodyFormat, bodyEncoding, body, attachments, smtpServer, smtpAuthentication, smtpUsername, smtpPassword, smtpEnableSSL);
         }
 
-        /// <summary>Sends the mail with SmtpClient (the site's mailSettings; a relative pickup directory is under the site); "" when sent, else the error.</summary>
+        /// <summary>Sends the mail with SmtpClient (the site's mailSettings, which Mono's SmtpClient doesn't read itself; a relative pickup directory is under the site); "" when sent, else the error.</summary>
         public static string SendMail(string mailFrom, string mailTo, string cc, string bcc, MailPriority priority, string subject, MailFormat bodyFormat, Encoding bodyEncoding, string body, string[] attachments, string smtpServer, string smtpAuthentication, string smtpUsername, string smtpPassword, bool smtpEnableSSL)
         {
             try
@@ -111,9 +119,12 @@ namespace DotNetNuke.Services.Mail
                     {
                         message.Attachments.Add(new Attachment(path));
                     }
-                    if (client.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
+                    var smtp = System.Configuration.ConfigurationManager.GetSection("system.net/mailSettings/smtp") as System.Net.Configuration.SmtpSection;
+                    if (smtp != null && smtp.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
                     {
-                        client.PickupDirectoryLocation = Path.IsPathRooted(client.PickupDirectoryLocation) ? client.PickupDirectoryLocation : Globals.MapPath(client.PickupDirectoryLocation);
+                        client.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
+                        var pickup = smtp.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                        client.PickupDirectoryLocation = Path.IsPathRooted(pickup) ? pickup : Globals.MapPath(pickup);
                         Directory.CreateDirectory(client.PickupDirectoryLocation);
                     }
                     else if (!string.IsNullOrEmpty(smtpServer))

@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using PdfSharpCore.Drawing;
-using PdfSharpCore.Drawing.Layout;
 using PdfSharpCore.Pdf;
 using PdfSharpCore.Pdf.IO;
 using PsReader = PdfSharpCore.Pdf.IO.PdfReader;
@@ -246,15 +245,30 @@ namespace iTextSharp.text.pdf
                     size -= 0.5;
                 }
             }
-            if (multiLine)
+            var font = NewFont(size);
+            var lines = new List<string>();
+            foreach (var part in multiLine ? value.Replace("\r\n", "\n").Split('\n') : new[] { value })
             {
-                var formatter = new XTextFormatter(gfx);
-                formatter.Alignment = align == 1 ? XParagraphAlignment.Center : align == 2 ? XParagraphAlignment.Right : XParagraphAlignment.Left;
-                formatter.DrawString(value, NewFont(size), XBrushes.Black, box, null);
+                var line = "";
+                foreach (var word in part.Split(' '))
+                {
+                    var longer = line.Length == 0 ? word : line + " " + word;
+                    if (multiLine && line.Length > 0 && gfx.MeasureString(longer, font).Width > box.Width)
+                    {
+                        lines.Add(line);
+                        longer = word;
+                    }
+                    line = longer;
+                }
+                lines.Add(line);
             }
-            else
+            var format = align == 1 ? XStringFormats.TopCenter : align == 2 ? XStringFormats.TopRight : XStringFormats.TopLeft;
+            double lineHeight = font.GetHeight();
+            double y = multiLine ? box.Y : box.Y + (box.Height - lineHeight) / 2;
+            foreach (var line in lines)
             {
-                gfx.DrawString(value, NewFont(size), XBrushes.Black, box, align == 1 ? XStringFormats.Center : align == 2 ? XStringFormats.CenterRight : XStringFormats.CenterLeft);
+                gfx.DrawString(line, font, XBrushes.Black, new XRect(box.X, y, box.Width, lineHeight), format);
+                y += lineHeight;
             }
         }
 
