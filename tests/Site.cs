@@ -56,7 +56,9 @@ namespace AlteLor.Modules.RalbeVik.Tests
         public static Dictionary<string, object> Upload(string fileName, string text)
         {
             var content = new MultipartFormDataContent { { new ByteArrayContent(Encoding.UTF8.GetBytes(text)), "Filedata", fileName } };
-            return (Dictionary<string, object>)Json.DeserializeObject(Send("/DesktopModules/RalbeVik/Ajax/UploadHandler.ashx", content).Content.ReadAsStringAsync().Result);
+            var answer = Text(Send("/DesktopModules/RalbeVik/Ajax/UploadHandler.ashx", content));
+            Assert.StartsWith("{", answer);
+            return (Dictionary<string, object>)Json.DeserializeObject(answer);
         }
 
         public static string Text(HttpResponseMessage response)

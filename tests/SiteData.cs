@@ -48,13 +48,13 @@ namespace AlteLor.Modules.RalbeVik.Tests
         }
 
         /// <summary>Saves a new listing in the edit screen by postback; gives its id.</summary>
-        public int CreateListing(string position, string content, bool active = true, string expiration = "", bool rotator = false, int areaCodeId = 0)
+        public int CreateListing(string position, string content, bool active = true, string expiration = "", bool rotator = false, int areaCodeId = 0, int jobTypeId = 0, int jobCategoryId = 0)
         {
             var number = "No " + position;
             var fields = new Dictionary<string, string>
             {
                 { "txtListingPosition", position }, { "txtShortInfo", "Short info of " + position }, { "txtJobListingNumber", number },
-                { "ddlJobType", JobTypeId.ToString() }, { "ddlJobCategory", JobCategoryId.ToString() },
+                { "ddlJobType", (jobTypeId > 0 ? jobTypeId : JobTypeId).ToString() }, { "ddlJobCategory", (jobCategoryId > 0 ? jobCategoryId : JobCategoryId).ToString() },
                 { "ddlAreaCode", (areaCodeId > 0 ? areaCodeId : AreaCodeId).ToString() }, { "txtExpirationDate", expiration },
                 { "txtComment$txtEditor", "Comment of " + position }, { "teListingCategory" + CategoryId + "$txtEditor", content }
             };
