@@ -112,9 +112,7 @@ namespace AlteLor.Modules.RalbeVik.Tests
 
         private static Tuple<string, string> Apply(int listingId, string name)
         {
-            var upload = Site.Upload(name.Replace(" ", "") + ".txt", "letter of " + name);
-            var fileName = upload["FileName"] + ".txt";
-            Assert.True(Site.Call("EmailService", "SendListingMessage", new { listingId, name, emailAddress = "ola@example.com", phone = "123", message = "I`d like it", languageCode = "en-US", files = upload["FileId"] + "|", currentPortalId = 0 }));
+            var fileName = SiteData.Apply(listingId, name);
             var mail = Site.Mails().Single(m => m.Contains(name));
             Assert.Contains("To: jobs@ralbevik.example", mail);
             Assert.Contains("I'd like it", mail);

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
 using System.Linq;
 using AlteLor.Modules.RalbeVik.Components;
 using AlteLor.Modules.RalbeVik.Components.Domain;
@@ -18,7 +21,7 @@ namespace AlteLor.Modules.RalbeVik.Tests
             SettingController.SetValue("RuleTestSetting", "second", 7);
 
             Assert.Equal("second", SettingController.GetValue("RuleTestSetting", 7));
-            Assert.Single(SettingController.GetAll().Where(s => s.SettingName == "RuleTestSetting" && s.PortalId == 7));
+            Assert.Single(SettingController.GetAll(), s => s.SettingName == "RuleTestSetting" && s.PortalId == 7);
             Assert.Equal("", SettingController.GetValue("RuleTestSetting", 8));
             Assert.Equal("", SettingController.GetValue("NoSuchSetting", 7));
         }
@@ -68,6 +71,31 @@ namespace AlteLor.Modules.RalbeVik.Tests
             Assert.Equal("cv.final", FileHandling.GetFileNameWithoutExtension("cv.final.pdf"));
             Assert.Equal("README", FileHandling.GetFileNameWithoutExtension("README"));
             Assert.Null(FileHandling.GetFileNameWithoutExtension(null));
+        }
+
+        [Fact]
+        public void CandidateDataTableHasARowPerCandidateWithListingNumberAndJoinedFileNames()
+        {
+            var listing = new JobListing { JobListingNumber = "JL-42" };
+            GenericController<JobListing>.Create(listing);
+            var candidate = new Candidate { JobListingId = listing.Id, FullName = "Ola", Email = "ola@example.com", Phone = "1", Message = "Hi" };
+            var other = new Candidate { FullName = "Kari", Email = "kari@example.com", Phone = "2", Message = "Hello" };
+            GenericController<Candidate>.Create(candidate);
+            GenericController<Candidate>.Create(other);
+            foreach (var name in new[] { "cv.txt", "letter.txt" })
+            {
+                var fileId = FileHandling.AddFile(name, new MemoryStream(Encoding.UTF8.GetBytes(name)), false, 0);
+                GenericController<CandidateFile>.Create(new CandidateFile { CandidateId = candidate.Id, FileUrl = "FileID=" + fileId });
+            }
+
+            var table = CandidateController.GetDataTable(new List<Candidate> { candidate, other });
+
+            Assert.Equal(2, table.Rows.Count);
+            Assert.Equal("Ola", table.Rows[0]["FullName"]);
+            Assert.Equal("JL-42", table.Rows[0]["ListingNumber"]);
+            Assert.Equal("cv.txt, letter.txt", table.Rows[0]["FileNames"]);
+            Assert.Equal("", table.Rows[1]["ListingNumber"]);
+            Assert.Equal("", table.Rows[1]["FileNames"]);
         }
     }
 }

@@ -47,15 +47,15 @@ namespace AlteLor.Modules.RalbeVik.Tests
             return Site.Text(Site.PostBack("/Default.aspx?tabid=51&mid=61&ctl=Settings", "btnSubmit", fields));
         }
 
-        /// <summary>Saves a new listing in the edit screen by postback; gives its id.</summary>
-        public int CreateListing(string position, string content, bool active = true, string expiration = "", bool rotator = false, int areaCodeId = 0, int jobTypeId = 0, int jobCategoryId = 0)
+        /// <summary>Saves a listing in the edit screen by postback (id 0: a new one, in the language); gives its id.</summary>
+        public int CreateListing(string position, string content, bool active = true, string expiration = "", bool rotator = false, int areaCodeId = 0, int jobTypeId = 0, int jobCategoryId = 0, int id = 0, string language = "en-US")
         {
             var number = "No " + position;
             var fields = new Dictionary<string, string>
             {
                 { "txtListingPosition", position }, { "txtShortInfo", "Short info of " + position }, { "txtJobListingNumber", number },
                 { "ddlJobType", (jobTypeId > 0 ? jobTypeId : JobTypeId).ToString() }, { "ddlJobCategory", (jobCategoryId > 0 ? jobCategoryId : JobCategoryId).ToString() },
-                { "ddlAreaCode", (areaCodeId > 0 ? areaCodeId : AreaCodeId).ToString() }, { "txtExpirationDate", expiration },
+                { "ddlAreaCode", (areaCodeId > 0 ? areaCodeId : AreaCodeId).ToString() }, { "txtExpirationDate", expiration }, { "txtPublished", "" },
                 { "txtComment$txtEditor", "Comment of " + position }, { "teListingCategory" + CategoryId + "$txtEditor", content }
             };
             if (active)
@@ -66,8 +66,16 @@ namespace AlteLor.Modules.RalbeVik.Tests
             {
                 fields["chkUseInRotator"] = "on";
             }
-            Site.PostBack("/Default.aspx?tabid=51&mid=61&ctl=EditListing&Id=0&LanguageCode=en-US", "btnSave", fields);
-            return ListingsToEdit("en-US").Single(l => (string)l["JobListingNumber"] == number)["Id"];
+            Site.PostBack("/Default.aspx?tabid=51&mid=61&ctl=EditListing&Id=" + id + (id > 0 ? "" : "&LanguageCode=" + language), "btnSave", fields);
+            return ListingsToEdit(language).Single(l => (string)l["JobListingNumber"] == number)["Id"];
+        }
+
+        /// <summary>Applies to a listing with one uploaded file, as the listing page's script does; gives the file's name.</summary>
+        public static string Apply(int listingId, string name)
+        {
+            var upload = Site.Upload(name.Replace(" ", "") + ".txt", "letter of " + name);
+            Assert.True(Site.Call("EmailService", "SendListingMessage", new { listingId, name, emailAddress = "ola@example.com", phone = "123", message = "I`d like it", languageCode = "en-US", files = upload["FileId"] + "|", currentPortalId = 0 }));
+            return upload["FileName"] + ".txt";
         }
 
         public static List<dynamic> ListingsToEdit(string languageCode)

@@ -22,7 +22,8 @@ nohup fastcgi-mono-server4 /applications=/:"$SITE_DIR" /socket=tcp:127.0.0.1:$((
 echo $! > "$SITE_DIR/fastcgi.pid"
 nginx -c "$SITE_DIR/nginx.conf" -p "$SITE_DIR"
 for i in $(seq 1 120); do
-    curl -s -o /dev/null -w "%{http_code}" "http://127.0.0.1:$PORT/Default.aspx" | grep -qv "^50" && break
+    curl -s -o /dev/null -w "%{http_code}" "http://127.0.0.1:$PORT/Default.aspx" | grep -q "^200" && break
+    [ "$i" = 120 ] && { echo "The site did not start: see $SITE_DIR/fastcgi.log"; exit 1; }
     sleep 1
 done
 echo "Jobs: http://127.0.0.1:$PORT/Default.aspx?tabid=51"
