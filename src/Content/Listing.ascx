@@ -26,7 +26,11 @@
 </div>
 <script>
     function changeColor(item) {
-        item.style.fontWeight = item.querySelector('input').checked ? 'bold' : '';
+        var box = item.tagName === 'INPUT' ? item : item.querySelector('input');
+        var label = box.parentNode.querySelector('label[for="' + box.id + '"]');
+        if (label) {
+            label.style.fontWeight = box.checked ? 'bold' : '';
+        }
     }
 
     function checkedIds(listId) {

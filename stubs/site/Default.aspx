@@ -3,6 +3,7 @@
 <!DOCTYPE html>
 <html>
 <head runat="server">
+    <meta charset="utf-8" />
     <title>RalbeVik</title>
     <script src="/DesktopModules/RalbeVik/js/ralbevik.js"></script>
 </head>
