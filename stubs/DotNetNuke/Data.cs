@@ -64,14 +64,13 @@ namespace DotNetNuke.Data
 
         public IRepository<T> GetRepository<T>() where T : class
         {
-            var tableName = typeof(T).GetCustomAttribute<TableNameAttribute>().TableName;
             lock (Tables)
             {
                 Table table;
-                if (!Tables.TryGetValue(tableName, out table))
+                if (!Tables.TryGetValue(Repository<T>.TableName, out table))
                 {
                     table = new Table();
-                    Tables[tableName] = table;
+                    Tables[Repository<T>.TableName] = table;
                 }
                 return new Repository<T>(table);
             }
@@ -89,17 +88,18 @@ namespace DotNetNuke.Data
 
         private class Repository<T> : IRepository<T> where T : class
         {
+            // The mapping of T, read once per type.
+            public static readonly string TableName = typeof(T).GetCustomAttribute<TableNameAttribute>().TableName;
+            private static readonly PropertyInfo _key = typeof(T).GetProperty(typeof(T).GetCustomAttribute<PrimaryKeyAttribute>().ColumnName);
+            private static readonly PropertyInfo[] _columns = typeof(T).GetProperties()
+                .Where(p => p.CanRead && p.CanWrite && p.GetCustomAttribute<IgnoreColumnAttribute>() == null)
+                .ToArray();
+
             private readonly Table _table;
-            private readonly PropertyInfo _key;
-            private readonly PropertyInfo[] _columns;
 
             public Repository(Table table)
             {
                 _table = table;
-                _key = typeof(T).GetProperty(typeof(T).GetCustomAttribute<PrimaryKeyAttribute>().ColumnName);
-                _columns = typeof(T).GetProperties()
-                    .Where(p => p.CanRead && p.CanWrite && p.GetCustomAttribute<IgnoreColumnAttribute>() == null)
-                    .ToArray();
             }
 
             public IEnumerable<T> Get()

@@ -165,17 +165,10 @@ namespace iTextSharp.text.pdf
                 return;
             }
             closed = true;
+            // The module always flattens: values set without flattening are not written into the fields.
             if (FormFlattening)
             {
                 Flatten();
-            }
-            else if (AcroFields.Values.Count > 0)
-            {
-                foreach (var pair in AcroFields.Values)
-                {
-                    ((PdfDictionary)AcroFields.Fields[pair.Key]).Elements.SetString("/V", pair.Value);
-                }
-                doc.Internals.Catalog.Elements.GetDictionary("/AcroForm").Elements.SetBoolean("/NeedAppearances", true);
             }
             doc.Save(os, false);
             os.Flush();

@@ -119,10 +119,10 @@ namespace iTextSharp.text.pdf
         {
             var table = new MD.Tables.Table();
             table.TopPadding = table.BottomPadding = table.LeftPadding = table.RightPadding = 0;
-            float sum = widths == null || widths.Length != Columns ? Columns : widths.Sum();
-            for (int c = 0; c < Columns; c++)
+            var relative = widths != null && widths.Length == Columns ? widths : Enumerable.Repeat(1f, Columns).ToArray();
+            var sum = relative.Sum();
+            foreach (var part in relative)
             {
-                float part = widths == null || widths.Length != Columns ? 1f : widths[c];
                 table.AddColumn(width * part / sum);
             }
             // Cells fill rows left to right, skipping slots taken by a rowspan from above.
