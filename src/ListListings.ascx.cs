@@ -97,7 +97,7 @@ namespace AlteLor.Modules.RalbeVik
         {
             CurrentPortalId = PortalId;
 
-            var listingList = JobListingController.GetAll(this.ModuleId, this.PortalId);
+            var listingList = new Ajax.JobListingService().GetListingsToEdit(this.ModuleId, CurrentTabName, ddlCountryLanguage.SelectedValue, this.PortalId);
 
             var setting = SettingController.GetByName("DateFormat", this.PortalId);
             var dateFormat = "";

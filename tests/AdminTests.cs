@@ -68,8 +68,10 @@ namespace AlteLor.Modules.RalbeVik.Tests
             var type = SiteData.Save("JobTypeService", new { jobTypeId = 0, jobTypeValue = "Heltid", languageKey = "sv-SE", languageCode = "en-US", currentPortalId = 0 });
             var category = SiteData.Save("JobCategoryService", new { jobCategoryId = 0, category = "Teknik", languageKey = "sv-SE", languageCode = "en-US", currentPortalId = 0 });
             var area = SiteData.Save("AreaCodeService", new { areaCodeId = 0, areaCodeValue = "Stockholm", languageKey = "sv-SE", languageCode = "en-US", currentPortalId = 0 });
-            var swedish = _data.CreateListing(Site.Unique("Svetsare"), "x", areaCodeId: area, jobTypeId: type, jobCategoryId: category, language: "sv-SE");
-            var english = _data.CreateListing(Site.Unique("Welder"), "x");
+            var swedishPosition = Site.Unique("Svetsare");
+            var swedish = _data.CreateListing(swedishPosition, "x", areaCodeId: area, jobTypeId: type, jobCategoryId: category, language: "sv-SE");
+            var englishPosition = Site.Unique("Welder");
+            var english = _data.CreateListing(englishPosition, "x");
 
             var swedishIds = SiteData.ListingsToEdit("sv-SE").Select(l => (int)l["Id"]).ToList();
             var englishIds = SiteData.ListingsToEdit("en-US").Select(l => (int)l["Id"]).ToList();
@@ -78,6 +80,26 @@ namespace AlteLor.Modules.RalbeVik.Tests
             Assert.DoesNotContain(english, swedishIds);
             Assert.Contains(english, englishIds);
             Assert.DoesNotContain(swedish, englishIds);
+
+            // The list at start is the selected language's; each row has the position and edit icon of its language.
+            var list = HttpUtility.HtmlDecode(Site.Get("/Default.aspx?tabid=51&mid=61&ctl=ListListings"));
+            Assert.Contains("<option selected=\"selected\" value=\"en-US\">", list);
+            Assert.Contains("lid=" + english + "'>" + englishPosition + "</a>", list);
+            Assert.Contains("&Id=" + english + "&mid=61&LanguageCode=en-US'", list);
+            Assert.DoesNotContain("listingRow_" + swedish + "\"", list);
+            var row = SiteData.ListingsToEdit("sv-SE").Single(l => (int)l["Id"] == swedish);
+            Assert.Contains("'>" + swedishPosition + "</a>", (string)row["PositionLink"]);
+            var editUrl = Regex.Match((string)row["EditButton"], "href='([^']*)'").Groups[1].Value;
+            Assert.Contains("&Id=" + swedish + "&mid=61&LanguageCode=sv-SE", editUrl);
+            var page = HttpUtility.HtmlDecode(Site.Get(editUrl));
+            Assert.Equal(swedishPosition, Field(page, "txtListingPosition"));
+            Assert.Equal(new[] { type, category, area }, new[] { "ddlJobType", "ddlJobCategory", "ddlAreaCode" }
+                .Select(name => int.Parse(Regex.Match(page, "name=\"ctr61\\$" + name + "\"[^>]*>\\s*<option selected=\"selected\" value=\"(\\d+)\"").Groups[1].Value)));
+
+            var renamed = Site.Unique("Smed");
+            Assert.Equal(swedish, _data.CreateListing(renamed, "x", areaCodeId: area, jobTypeId: type, jobCategoryId: category, id: swedish, language: "sv-SE"));
+            Assert.Contains("'>" + renamed + "</a>", (string)SiteData.ListingsToEdit("sv-SE").Single(l => (int)l["Id"] == swedish)["PositionLink"]);
+            Assert.DoesNotContain(swedish, SiteData.ListingsToEdit("en-US").Select(l => (int)l["Id"]));
         }
 
         [Fact]

@@ -47,7 +47,7 @@ namespace AlteLor.Modules.RalbeVik.Tests
             return Site.Text(Site.PostBack("/Default.aspx?tabid=51&mid=61&ctl=Settings", "btnSubmit", fields));
         }
 
-        /// <summary>Saves a listing in the edit screen by postback (id 0: a new one, in the language); gives its id.</summary>
+        /// <summary>Saves a listing in the edit screen by postback (id 0: a new one) in the language, as its edit icon opens it; gives its id.</summary>
         public int CreateListing(string position, string content, bool active = true, string expiration = "", bool rotator = false, int areaCodeId = 0, int jobTypeId = 0, int jobCategoryId = 0, int id = 0, string language = "en-US")
         {
             var number = "No " + position;
@@ -66,7 +66,7 @@ namespace AlteLor.Modules.RalbeVik.Tests
             {
                 fields["chkUseInRotator"] = "on";
             }
-            Site.PostBack("/Default.aspx?tabid=51&mid=61&ctl=EditListing&Id=" + id + (id > 0 ? "" : "&LanguageCode=" + language), "btnSave", fields);
+            Site.PostBack("/Default.aspx?tabid=51&mid=61&ctl=EditListing&Id=" + id + "&LanguageCode=" + language, "btnSave", fields);
             return ListingsToEdit(language).Single(l => (string)l["JobListingNumber"] == number)["Id"];
         }
 

@@ -62,7 +62,8 @@ namespace AlteLor.Modules.RalbeVik.Components.Domain
                     List<string> parameters = new List<string>
                                                   {
                                                       "Id=" + Id.ToString(CultureInfo.InvariantCulture),
-                                                      "mid=" + CurrentModuleId.ToString(CultureInfo.InvariantCulture)
+                                                      "mid=" + CurrentModuleId.ToString(CultureInfo.InvariantCulture),
+                                                      "LanguageCode=" + LocalizationValue
                                                   };
 
                     try

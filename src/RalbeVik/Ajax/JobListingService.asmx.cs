@@ -49,6 +49,8 @@ namespace AlteLor.Modules.RalbeVik.Ajax
             foreach (var jobListing in jobListingToEdit)
             {
 
+                if (!string.IsNullOrEmpty(languageCode) && languageCode != "-")
+                    jobListing.LocalizationValue = languageCode;
                 jobListing.DateFormat = currentDateFormat;
                 //Translate Edit Value
                 jobListing.Active = jobListing.Active == "Yes" ? jobListing.Active.Replace("Yes", Localization.GetString("Yes.Text", MiscLocalization.ResourceFile, languageCode)) : jobListing.Active.Replace("No", Localization.GetString("No.Text", MiscLocalization.ResourceFile, languageCode));
