@@ -34,6 +34,7 @@ namespace AlteLor.Modules.RalbeVik.Ajax
                     listingPositions.Select(
                         listingPosition => JobListingController.GetById(listingPosition.JobListingId, moduleId)).Where(
                             jobListing => jobListing != null).ToList();
+                jobListingToEdit.ForEach(jobListing => jobListing.LocalizationValue = languageCode);
             }
             else
                 //load all jobListing
@@ -49,8 +50,6 @@ namespace AlteLor.Modules.RalbeVik.Ajax
             foreach (var jobListing in jobListingToEdit)
             {
 
-                if (!string.IsNullOrEmpty(languageCode) && languageCode != "-")
-                    jobListing.LocalizationValue = languageCode;
                 jobListing.DateFormat = currentDateFormat;
                 //Translate Edit Value
                 jobListing.Active = jobListing.Active == "Yes" ? jobListing.Active.Replace("Yes", Localization.GetString("Yes.Text", MiscLocalization.ResourceFile, languageCode)) : jobListing.Active.Replace("No", Localization.GetString("No.Text", MiscLocalization.ResourceFile, languageCode));
