@@ -50,6 +50,18 @@ namespace AlteLor.Modules.RalbeVik.Tests
             Assert.Contains("Rig masts</textarea>", page);
             Assert.Equal(DateTime.Today.ToString("d", System.Globalization.CultureInfo.GetCultureInfo("en-US")), Field(page, "txtPublished"));
             Assert.Equal("", Field(page, "txtExpirationDate"));
+
+            // A listing of another portal is not saved over from this portal's edit screen. (Portal 1 has no
+            // settings: the copy is made, then its answer fails.)
+            Site.Send("/DesktopModules/RalbeVik/Ajax/JobListingService.asmx/CopyListing", new System.Net.Http.StringContent(
+                "{\"jobListingId\":" + id + ",\"language\":\"en-US\",\"tabName\":\"Jobs\",\"moduleId\":61,\"currentPortalId\":1}", System.Text.Encoding.UTF8, "application/json"));
+            var foreign = (int)SiteData.ListingsToEdit("en-US").Single(l => (int)l["PortalId"] == 1 && (string)l["JobListingNumber"] == "No " + renamed)["Id"];
+            Site.PostBack("/Default.aspx?tabid=51&mid=61&ctl=EditListing&Id=" + foreign, "btnSave", new Dictionary<string, string>
+            {
+                { "txtJobListingNumber", "Taken" }, { "ddlJobType", _data.JobTypeId.ToString() }, { "ddlJobCategory", _data.JobCategoryId.ToString() }, { "ddlAreaCode", _data.AreaCodeId.ToString() }
+            });
+            var kept = SiteData.ListingsToEdit("en-US").Single(l => (int)l["Id"] == foreign);
+            Assert.Equal(new object[] { 1, "No " + renamed }, new object[] { kept["PortalId"], kept["JobListingNumber"] });
         }
 
         [Fact]
@@ -100,6 +112,12 @@ namespace AlteLor.Modules.RalbeVik.Tests
             Assert.Equal(swedish, _data.CreateListing(renamed, "x", areaCodeId: area, jobTypeId: type, jobCategoryId: category, id: swedish, language: "sv-SE"));
             Assert.Contains("'>" + renamed + "</a>", (string)SiteData.ListingsToEdit("sv-SE").Single(l => (int)l["Id"] == swedish)["PositionLink"]);
             Assert.DoesNotContain(swedish, SiteData.ListingsToEdit("en-US").Select(l => (int)l["Id"]));
+
+            // An inactive listing stays in the list after its area code is deleted.
+            var gone = SiteData.Save("AreaCodeService", new { areaCodeId = 0, areaCodeValue = Site.Unique("Bergen"), languageKey = "en-US", languageCode = "en-US", currentPortalId = 0 });
+            var orphan = _data.CreateListing(Site.Unique("Painter"), "x", active: false, areaCodeId: gone);
+            Assert.True(Site.Call("AreaCodeService", "Delete", new { areaCodeId = gone }));
+            Assert.Contains(orphan, SiteData.ListingsToEdit("en-US").Select(l => (int)l["Id"]));
         }
 
         [Fact]
@@ -159,7 +177,15 @@ namespace AlteLor.Modules.RalbeVik.Tests
             Assert.Contains(second, listingsOf(0));
             var candidate = (int)((Dictionary<string, object>)((IEnumerable<object>)Site.Call("CandidateService", "GetByJobListing", new { jobListingId = first, currentPortalId = 0 })).Single())["Id"];
             Assert.Contains("href='/Portals/0/hflJobListing/" + file + "'", (string)Site.Call("CandidateService", "GetFiles", new { candidateId = candidate, currentPortalId = 0 }));
-            Assert.Contains("I'd like it", Site.Get("/Default.aspx?tabid=51&mid=61&ctl=CandidateList") + Site.Call("CandidateService", "GetMessage", new { candidateId = candidate }));
+            Assert.Equal("I&#39;d like it", Site.Call("CandidateService", "GetMessage", new { candidateId = candidate }));
+
+            // What an applicant typed is shown as text.
+            var upload = Site.Upload("cv&letter.txt", "cv");
+            Assert.True(Site.Call("EmailService", "SendListingMessage", new { listingId = second, name = "Per", emailAddress = "per&kari@example.com", phone = "1", message = "Pay > 5 & <b>now</b>\nThanks", languageCode = "en-US", files = upload["FileId"] + "|", currentPortalId = 0 }));
+            var per = (int)((IEnumerable<object>)Site.Call("CandidateService", "GetByJobListing", new { jobListingId = second, currentPortalId = 0 })).Cast<Dictionary<string, object>>().Single(c => (string)c["FullName"] == "Per")["Id"];
+            Assert.Equal("Pay &gt; 5 &amp; &lt;b&gt;now&lt;/b&gt;<br>Thanks", Site.Call("CandidateService", "GetMessage", new { candidateId = per }));
+            Assert.Contains("'>cv&amp;letter_", (string)Site.Call("CandidateService", "GetFiles", new { candidateId = per, currentPortalId = 0 }));
+            Assert.Contains("\"mailto:per&amp;kari@example.com\">per&amp;kari@example.com</a>", Site.Get("/Default.aspx?tabid=51&mid=61&ctl=CandidateList"));
 
             Assert.True(Site.Call("CandidateService", "Delete", new { candidateId = candidate }));
 

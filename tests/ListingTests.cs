@@ -131,6 +131,7 @@ namespace AlteLor.Modules.RalbeVik.Tests
             var mail = Site.Mails().Single(m => m.Contains(name));
             Assert.Contains("To: friend@example.com", mail);
             Assert.Contains("Look at 'this'", mail);
+            Assert.False(Site.Call("EmailService", "SendMessageToFriend", new { name, emailAddress = "friend at example.com", message = "Look", languageCode = "en-US" }));
         }
 
         [Fact]

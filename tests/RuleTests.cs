@@ -97,5 +97,17 @@ namespace AlteLor.Modules.RalbeVik.Tests
             Assert.Equal("", table.Rows[1]["ListingNumber"]);
             Assert.Equal("", table.Rows[1]["FileNames"]);
         }
+
+        [Fact]
+        public void SelectedLanguagesListAConfiguredCultureOnceThoughTwoCulturesShareItsName()
+        {
+            // sr-Cyrl-RS and sr-Latn-RS both give "Србија - српски" and sr-RS.
+            GenericController<Language>.Create(new Language { LanguageName = "Srpski", LocalizationValue = "sr-RS" });
+            var list = new System.Web.UI.WebControls.DropDownList();
+
+            ControlUtilities.FillSelectedLanguageInfo(list, true);
+
+            Assert.Equal(new[] { "-", "sr-RS" }, list.Items.Cast<System.Web.UI.WebControls.ListItem>().Select(i => i.Value));
+        }
     }
 }

@@ -9,6 +9,7 @@ using AlteLor.Modules.RalbeVik.Components;
 using AlteLor.Modules.RalbeVik.Components.Domain;
 using AlteLor.Modules.RalbeVik.Components.Repository;
 using AlteLor.Modules.RalbeVik.Localizations;
+using DotNetNuke.Entities.Portals;
 using DotNetNuke.Entities.Users;
 using DotNetNuke.Services.Localization;
 
@@ -73,7 +74,7 @@ namespace AlteLor.Modules.RalbeVik.Ajax
         [WebMethod]
         public void DeleteTempFile(int fileId)
         {
-            FileHandling.DeleteFile(fileId);
+            FileHandling.DeleteUnattachedFile(fileId, PortalSettings.Current.PortalId);
         }
     }
 }

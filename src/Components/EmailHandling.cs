@@ -12,6 +12,7 @@ namespace AlteLor.Modules.RalbeVik.Components
     {
         public static void SendEmail(String sendToAddress, String ccAddress, String bccAddress, String subject, String mailBody, String files)
         {
+            string error;
             if (files != "")
             {
                 String allLinkedFiles = files.TrimEnd('|');
@@ -20,13 +21,18 @@ namespace AlteLor.Modules.RalbeVik.Components
                     
                 string[] attachmentFiles = filesIds.Select(filId => FileHandling.GetPhysicalPath(Convert.ToInt32(filId))).ToArray();
 
-                Mail.SendMail(Host.HostEmail, sendToAddress, ccAddress, bccAddress, MailPriority.Normal, subject, MailFormat.Text, System.Text.Encoding.UTF8, mailBody, attachmentFiles,
+                error = Mail.SendMail(Host.HostEmail, sendToAddress, ccAddress, bccAddress, MailPriority.Normal, subject, MailFormat.Text, System.Text.Encoding.UTF8, mailBody, attachmentFiles,
                       Host.SMTPServer, "1", Host.SMTPUsername, Host.SMTPPassword, Host.EnableSMTPSSL);
             }
             else
             {
-                Mail.SendMail(Host.HostEmail, sendToAddress, ccAddress, bccAddress, MailPriority.Normal, subject, MailFormat.Text, System.Text.Encoding.UTF8, mailBody, "",
+                error = Mail.SendMail(Host.HostEmail, sendToAddress, ccAddress, bccAddress, MailPriority.Normal, subject, MailFormat.Text, System.Text.Encoding.UTF8, mailBody, "",
                       Host.SMTPServer, "1", Host.SMTPUsername, Host.SMTPPassword, Host.EnableSMTPSSL);
+            }
+
+            if (!String.IsNullOrEmpty(error))
+            {
+                throw new System.Net.Mail.SmtpException(error);
             }
         }
     }

@@ -111,8 +111,8 @@
             if (id.indexOf('candidateMessage_') === 0) {
                 candidateId = parseInt(id.substring('candidateMessage_'.length), 10);
                 RalbeVik.call('CandidateService', 'GetMessage', { candidateId: candidateId }, function (message) {
-                    // The service gives the message with its line breaks as <br>: encode the rest.
-                    showDetail(candidateId, encode(String(message || '').split('<br>').join('\n')).split('\n').join('<br>'));
+                    // The service gives the message encoded, with its line breaks as <br>.
+                    showDetail(candidateId, message || '');
                 });
                 e.preventDefault();
             } else if (id.indexOf('candidateFiles_') === 0) {

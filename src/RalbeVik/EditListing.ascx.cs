@@ -199,6 +199,7 @@ public partial class EditListing : RalbeVikModuleBase
     private void Save()
     {
         JobListing listing = (_id > 0 ? GenericController<JobListing>.GetById(_id) : new JobListing());
+        if (_id > 0 && listing.PortalId != this.PortalId) { throw new InvalidOperationException("The listing belongs to another portal."); }
         
         listing.PortalId = this.PortalId;
         listing.JobListingNumber = txtJobListingNumber.Text;

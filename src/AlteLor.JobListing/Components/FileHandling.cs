@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Web;
@@ -6,6 +7,8 @@ using System.Xml;
 using DotNetNuke.Security.Permissions;
 using DotNetNuke.Security.Roles;
 using DotNetNuke.Services.FileSystem;
+using AlteLor.Modules.RalbeVik.Components.Domain;
+using AlteLor.Modules.RalbeVik.Components.Repository;
 
 namespace AlteLor.Modules.RalbeVik.Components
 {
@@ -55,6 +58,19 @@ namespace AlteLor.Modules.RalbeVik.Components
             if (file != null)
             {
                 FileManager.Instance.DeleteFile(file);
+            }
+        }
+
+        /// <summary>
+        /// Deletes an uploaded file of the portal's folder that no listing or candidate holds.
+        /// </summary>
+        public static void DeleteUnattachedFile(int fileId, int currentPortalId)
+        {
+            var fileUrl = "FileID=" + fileId.ToString(CultureInfo.InvariantCulture);
+
+            if (!GenericController<ListingFile>.GetAll().Any(c => c.FileUrl == fileUrl) && !GenericController<CandidateFile>.GetAll().Any(c => c.FileUrl == fileUrl))
+            {
+                DeleteFile(GetFileName(fileId), currentPortalId);
             }
         }
 

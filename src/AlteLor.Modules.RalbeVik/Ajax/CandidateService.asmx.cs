@@ -23,7 +23,7 @@ namespace AlteLor.Modules.RalbeVik.Ajax
 		{
 			var candidate = GenericController<Candidate>.GetById(candidateId);
 			if (candidate == null) return "";
-			return candidate.Message.Replace("\n", "<br>");
+			return HttpUtility.HtmlEncode(candidate.Message).Replace("\n", "<br>");
 		}
 
 		[WebMethod]

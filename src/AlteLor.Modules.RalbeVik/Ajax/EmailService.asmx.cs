@@ -83,7 +83,7 @@ namespace AlteLor.Modules.RalbeVik.Ajax
 					var filesArray = filesWithoutTrimEnd.Split('|');
 					foreach (var item in filesArray)
 					{
-						FileHandling.DeleteFile(Convert.ToInt32(item));
+						FileHandling.DeleteUnattachedFile(Convert.ToInt32(item), currentPortalId);
 					}
 				}
 				return true;

@@ -144,8 +144,8 @@ namespace AlteLor.Modules.RalbeVik.Components.Domain
                 ListingPosition listingPosition = ListingPositionController.GetByJobListing(Id, LocalizationValue);
                 ListingInfo listingInfo = ListingInfoController.GetByJobListing(Id, LocalizationValue);
 
-                string areaCode = AreaCodeId > 0 ? (GenericController<AreaCode>.GetById(AreaCodeId)).AreaCodeValue : "";
-                string jobCategory = JobCategoryId > 0 ? (GenericController<JobCategory>.GetById(JobCategoryId)).Category :"";
+                string areaCode = AreaCodeId > 0 ? AreaCode : "";
+                string jobCategory = JobCategoryId > 0 ? JobCategory :"";
 
                 List<string> parameters = new List<string>
                                               {

@@ -65,7 +65,8 @@ namespace AlteLor.Modules.RalbeVik.Components
             {
                 var region = new RegionInfo(item.LCID);
 
-                if (LanguageController.GetByLocalizationValue(string.Format("{0}-{1}", item.Parent.TwoLetterISOLanguageName,
+                if (!items.ContainsKey(string.Format("{0} - {1}", region.NativeName, item.Parent.NativeName)) &&
+                    LanguageController.GetByLocalizationValue(string.Format("{0}-{1}", item.Parent.TwoLetterISOLanguageName,
                     region.TwoLetterISORegionName)) != null)
                     items.Add(string.Format("{0} - {1}", region.NativeName, item.Parent.NativeName),
                         string.Format("{0}-{1}", item.Parent.TwoLetterISOLanguageName,

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Web;
 using DotNetNuke.ComponentModel.DataAnnotations;
 using AlteLor.Modules.RalbeVik.Components.Repository;
 
@@ -38,7 +39,7 @@ namespace AlteLor.Modules.RalbeVik.Components.Domain
         [IgnoreColumn]
         public string EmailWithLink
         {
-            get { return "<a href=\"mailto:"+Email+"\">"+Email+"</a>"; }
+            get { return "<a href=\"mailto:"+HttpUtility.HtmlEncode(Email)+"\">"+HttpUtility.HtmlEncode(Email)+"</a>"; }
         }
         #endregion
     }

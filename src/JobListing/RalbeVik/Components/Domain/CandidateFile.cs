@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using DotNetNuke.ComponentModel.DataAnnotations;
 
 namespace AlteLor.Modules.RalbeVik.Components.Domain
@@ -16,7 +17,7 @@ namespace AlteLor.Modules.RalbeVik.Components.Domain
             get
             {
                 var fileName = FileHandling.GetFileName(Convert.ToInt32(FileUrl.Replace("FileID=", "")));
-                return "<a style='color: #333333!important;' href='/Portals/xxx/hflJobListing/" + fileName + "' target='_blank'>" + fileName + "</a>";
+                return "<a style='color: #333333!important;' href='/Portals/xxx/hflJobListing/" + HttpUtility.HtmlEncode(fileName) + "' target='_blank'>" + HttpUtility.HtmlEncode(fileName) + "</a>";
             }
         }
     }
