@@ -60,18 +60,14 @@ namespace AlteLor.Modules.RalbeVik.Components {
                                                  TotalWidth = 860f,
                                                  LockedWidth = true
                                              };
-            PdfPCell pageNumberCell;
-            {
-                var pageNumberText = Localization.GetString("Page.Text", MiscLocalization.ResourceFile) + " " + pageNumber.ToString(CultureInfo.InvariantCulture);
-                var pageNumberPhrase = new Phrase(pageNumberText, SmallFont);
-                var pageNumberItem = new PdfPCell(pageNumberPhrase) {
+            var pageNumberText = Localization.GetString("Page.Text", MiscLocalization.ResourceFile) + " " + pageNumber.ToString(CultureInfo.InvariantCulture);
+            var pageNumberPhrase = new Phrase(pageNumberText, SmallFont);
+            var pageNumberCell = new PdfPCell(pageNumberPhrase) {
                                                                         HorizontalAlignment = Element.ALIGN_CENTER,
                                                                         VerticalAlignment = Element.ALIGN_MIDDLE,
                                                                         BorderWidth = 0f,
                                                                         PaddingTop = 20f
                                                                     };
-                pageNumberCell = pageNumberItem;
-            }
             pageTable.AddCell(pageNumberCell);
             document.Add(pageTable);
         }
@@ -80,18 +76,14 @@ namespace AlteLor.Modules.RalbeVik.Components {
             var pageTable = new PdfPTable(1) {
                                                  TotalWidth = 860f
                                              };
-            PdfPCell pageNumberCell;
-            {
-                var pageNumberText = Localization.GetString("Page.Text", MiscLocalization.ResourceFile) + " " + pageNumber.ToString(CultureInfo.InvariantCulture);
-                var pageNumberPhrase = new Phrase(pageNumberText, SmallFont);
-                var pageNumberItem = new PdfPCell(pageNumberPhrase) {
+            var pageNumberText = Localization.GetString("Page.Text", MiscLocalization.ResourceFile) + " " + pageNumber.ToString(CultureInfo.InvariantCulture);
+            var pageNumberPhrase = new Phrase(pageNumberText, SmallFont);
+            var pageNumberCell = new PdfPCell(pageNumberPhrase) {
                                                                         HorizontalAlignment = Element.ALIGN_CENTER,
                                                                         VerticalAlignment = Element.ALIGN_MIDDLE,
                                                                         BorderWidth = 0f,
                                                                         PaddingTop = 20f
                                                                     };
-                pageNumberCell = pageNumberItem;
-            }
             pageTable.AddCell(pageNumberCell);
             pageTable.WriteSelectedRows(0,-1, -9.0f, document.BottomMargin + 48, writer.DirectContent);
         }
@@ -106,14 +98,10 @@ namespace AlteLor.Modules.RalbeVik.Components {
             if (companyNameSetting != null) {
                 companyName = companyNameSetting.SettingValue;   
             }
-            PdfPCell cell;
-            {
-                var companyNameItem = new PdfPCell(new Phrase(companyName, new Font(Font.HELVETICA, 14, Font.BOLD, Color.DARK_GRAY))) {
+            var cell = new PdfPCell(new Phrase(companyName, new Font(Font.HELVETICA, 14, Font.BOLD, Color.DARK_GRAY))) {
                                                                                                                                              VerticalAlignment = Element.ALIGN_BOTTOM,
                                                                                                                                              BorderWidth = 0f
                                                                                                                                          };
-                cell = companyNameItem;
-            }
             headerTable.AddCell(cell);
             var address = "";
             var addressSetting = SettingController.GetByName("Address", PortalSettings.Current.PortalId);
@@ -131,16 +119,13 @@ namespace AlteLor.Modules.RalbeVik.Components {
                 email = email + " " + emailSetting.SettingValue;
             }
             var imprint = address + "\n\n" + phone + "\n" + email;
-            {
-                var imprintItem = new PdfPCell(new Phrase(imprint, new Font(Font.HELVETICA, 8, Font.BOLD, Color.DARK_GRAY))) {
+            cell = new PdfPCell(new Phrase(imprint, new Font(Font.HELVETICA, 8, Font.BOLD, Color.DARK_GRAY))) {
                                                                                                                                    VerticalAlignment = Element.ALIGN_BOTTOM,
                                                                                                                                    BorderWidth = 0f,
                                                                                                                                    BorderWidthBottom = 1f,
                                                                                                                                    PaddingBottom = 5f,
                                                                                                                                    BorderColor = Color.DARK_GRAY
                                                                                                                                };
-                cell = imprintItem;
-            }
             headerTable.AddCell(cell);
             document.Add(headerTable);
         }
@@ -152,14 +137,10 @@ namespace AlteLor.Modules.RalbeVik.Components {
                                              SpacingBefore = 30f
                                          };
             var position = ListingPositionController.GetByJobListing(jobListing.Id, languageCode);
-            PdfPCell cell;
-            {
-                var positionTitle = new PdfPCell(new Phrase(position.Position, new Font(Font.HELVETICA, 13, Font.NORMAL, Color.DARK_GRAY))) {
+            var cell = new PdfPCell(new Phrase(position.Position, new Font(Font.HELVETICA, 13, Font.NORMAL, Color.DARK_GRAY))) {
                                                                                                                                                   VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                                   BorderWidth = 0f
                                                                                                                                               };
-                cell = positionTitle;
-            }
             table.AddCell(cell);
             document.Add(table);
             table = new PdfPTable(3) {
@@ -169,43 +150,33 @@ namespace AlteLor.Modules.RalbeVik.Components {
                                      };
             var widths = new[] {280f, 80f, 120f};
             table.SetWidths(widths);
-            {
-                var shortProfileTitle = new PdfPCell(new Phrase(Localization.GetString("ShortProfile.Text", MiscLocalization.ResourceFile), new Font(Font.HELVETICA, 13, Font.BOLD, Color.DARK_GRAY))) {
+            cell = new PdfPCell(new Phrase(Localization.GetString("ShortProfile.Text", MiscLocalization.ResourceFile), new Font(Font.HELVETICA, 13, Font.BOLD, Color.DARK_GRAY))) {
                                                                                                                                                                   VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                                                   BorderWidth = 0f,
                                                                                                                                                                   BorderWidthBottom = 1f,
                                                                                                                                                                   PaddingBottom = 3f,
                                                                                                                                                                   BorderColor = Color.LIGHT_GRAY
                                                                                                                                                               };
-                cell = shortProfileTitle;
-            }
             table.AddCell(cell);
-            {
-                var listingNumber = new PdfPCell(new Phrase(Localization.GetString("JobListingNumber.Text", MiscLocalization.ResourceFile), new Font(Font.HELVETICA, 9, Font.BOLD, Color.DARK_GRAY))) {
+            cell = new PdfPCell(new Phrase(Localization.GetString("JobListingNumber.Text", MiscLocalization.ResourceFile), new Font(Font.HELVETICA, 9, Font.BOLD, Color.DARK_GRAY))) {
                                                                                                                                                                                                     VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                                                                                     BorderWidth = 0f,
                                                                                                                                                                                                     BorderWidthBottom = 1f,
                                                                                                                                                                                                     PaddingBottom = 3f,
                                                                                                                                                                                                     BorderColor = Color.LIGHT_GRAY
                                                                                                                                                                                                 };
-                cell = listingNumber;
-            }
             table.AddCell(cell);
-            {
-                var listingNumberValue = new PdfPCell(new Phrase(jobListing.JobListingNumber, new Font(Font.HELVETICA, 9, Font.NORMAL, Color.DARK_GRAY))) {
+            cell = new PdfPCell(new Phrase(jobListing.JobListingNumber, new Font(Font.HELVETICA, 9, Font.NORMAL, Color.DARK_GRAY))) {
                                                                                                                                                                VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                                                BorderWidth = 0f,
                                                                                                                                                                BorderWidthBottom = 1f,
                                                                                                                                                                PaddingBottom = 3f,
                                                                                                                                                                BorderColor = Color.LIGHT_GRAY
                                                                                                                                                            };
-                cell = listingNumberValue;
-            }
             table.AddCell(cell);
 
             var listingInfo = ListingInfoController.GetByJobListing(jobListing.Id, languageCode);
-            {
-                var shortProfile = new PdfPCell(new Phrase(listingInfo.InfoValue, new Font(Font.HELVETICA, 9, Font.NORMAL, Color.DARK_GRAY))) {
+            cell = new PdfPCell(new Phrase(listingInfo.InfoValue, new Font(Font.HELVETICA, 9, Font.NORMAL, Color.DARK_GRAY))) {
                                                                                                                                                      Rowspan = 5,
                                                                                                                                                      VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                                      HorizontalAlignment = Element.ALIGN_LEFT,
@@ -213,122 +184,90 @@ namespace AlteLor.Modules.RalbeVik.Components {
                                                                                                                                                      PaddingBottom = 10f,
                                                                                                                                                      PaddingRight = 10f
                                                                                                                                                  };
-                cell = shortProfile;
-            }
             table.AddCell(cell);
-            {
-                var category = new PdfPCell(new Phrase(Localization.GetString("JobCategory.Text", MiscLocalization.ResourceFile), new Font(Font.HELVETICA, 9, Font.BOLD, Color.DARK_GRAY))) {
+            cell = new PdfPCell(new Phrase(Localization.GetString("JobCategory.Text", MiscLocalization.ResourceFile), new Font(Font.HELVETICA, 9, Font.BOLD, Color.DARK_GRAY))) {
                                                                                                                                                                                             VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                                                                             BorderWidth = 0f,
                                                                                                                                                                                             BorderWidthBottom = 1f,
                                                                                                                                                                                             PaddingBottom = 6f,
                                                                                                                                                                                             BorderColor = Color.LIGHT_GRAY
                                                                                                                                                                                         };
-                cell = category;
-            }
             table.AddCell(cell);
             var jobCategory = GenericController<JobCategory>.GetById(jobListing.JobCategoryId);
-            var category1 = jobCategory != null ? jobCategory.Category : "";
-            {
-                var category = new PdfPCell(new Phrase(category1, new Font(Font.HELVETICA, 9, Font.NORMAL, Color.DARK_GRAY))) {
+            var jobCategoryName = jobCategory != null ? jobCategory.Category : "";
+            cell = new PdfPCell(new Phrase(jobCategoryName, new Font(Font.HELVETICA, 9, Font.NORMAL, Color.DARK_GRAY))) {
                                                                                                                                      VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                      BorderWidth = 0f,
                                                                                                                                      BorderWidthBottom = 1f,
                                                                                                                                      PaddingBottom = 6f,
                                                                                                                                      BorderColor = Color.LIGHT_GRAY
                                                                                                                                  };
-                cell = category;
-            }
             table.AddCell(cell);
-            {
-                var category = new PdfPCell(new Phrase(Localization.GetString("JobType.Text", MiscLocalization.ResourceFile), new Font(Font.HELVETICA, 9, Font.BOLD, Color.DARK_GRAY))) {
+            cell = new PdfPCell(new Phrase(Localization.GetString("JobType.Text", MiscLocalization.ResourceFile), new Font(Font.HELVETICA, 9, Font.BOLD, Color.DARK_GRAY))) {
                                                                                                                                                                                             VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                                                                             BorderWidth = 0f,
                                                                                                                                                                                             BorderWidthBottom = 1f,
                                                                                                                                                                                             PaddingBottom = 6f,
                                                                                                                                                                                             BorderColor = Color.LIGHT_GRAY
                                                                                                                                                                                         };
-                cell = category;
-            }
             table.AddCell(cell);
             var jobType = GenericController<JobType>.GetById(jobListing.JobTypeId);
-            var category2 = jobType != null ? jobType.JobTypeValue : "";
-            {
-                var category = new PdfPCell(new Phrase(category2, new Font(Font.HELVETICA, 9, Font.NORMAL, Color.DARK_GRAY))) {
+            var jobTypeName = jobType != null ? jobType.JobTypeValue : "";
+            cell = new PdfPCell(new Phrase(jobTypeName, new Font(Font.HELVETICA, 9, Font.NORMAL, Color.DARK_GRAY))) {
                                                                                                                                      VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                      BorderWidth = 0f,
                                                                                                                                      BorderWidthBottom = 1f,
                                                                                                                                      PaddingBottom = 6f,
                                                                                                                                      BorderColor = Color.LIGHT_GRAY
                                                                                                                                  };
-                cell = category;
-            }
             table.AddCell(cell);
-            {
-                var category = new PdfPCell(new Phrase(Localization.GetString("Area.Text", MiscLocalization.ResourceFile), new Font(Font.HELVETICA, 9, Font.BOLD, Color.DARK_GRAY))) {
+            cell = new PdfPCell(new Phrase(Localization.GetString("Area.Text", MiscLocalization.ResourceFile), new Font(Font.HELVETICA, 9, Font.BOLD, Color.DARK_GRAY))) {
                                                                                                                                                                                             VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                                                                             BorderWidth = 0f,
                                                                                                                                                                                             BorderWidthBottom = 1f,
                                                                                                                                                                                             PaddingBottom = 6f,
                                                                                                                                                                                             BorderColor = Color.LIGHT_GRAY
                                                                                                                                                                                         };
-                cell = category;
-            }
             table.AddCell(cell);
             var areaCode = GenericController<AreaCode>.GetById(jobListing.AreaCodeId);
-            var category3 = areaCode != null ? areaCode.AreaCodeValue : "";
-            {
-                var category = new PdfPCell(new Phrase(category3, new Font(Font.HELVETICA, 9, Font.NORMAL, Color.DARK_GRAY))) {
+            var areaCodeName = areaCode != null ? areaCode.AreaCodeValue : "";
+            cell = new PdfPCell(new Phrase(areaCodeName, new Font(Font.HELVETICA, 9, Font.NORMAL, Color.DARK_GRAY))) {
                                                                                                                                      VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                      BorderWidth = 0f,
                                                                                                                                      BorderWidthBottom = 1f,
                                                                                                                                      PaddingBottom = 6f,
                                                                                                                                      BorderColor = Color.LIGHT_GRAY
                                                                                                                                  };
-                cell = category;
-            }
             table.AddCell(cell);
-            {
-                var category = new PdfPCell(new Phrase(Localization.GetString("Published.Text", MiscLocalization.ResourceFile), new Font(Font.HELVETICA, 9, Font.BOLD, Color.DARK_GRAY))) {
+            cell = new PdfPCell(new Phrase(Localization.GetString("Published.Text", MiscLocalization.ResourceFile), new Font(Font.HELVETICA, 9, Font.BOLD, Color.DARK_GRAY))) {
                                                                                                                                                                                             VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                                                                             BorderWidth = 0f,
                                                                                                                                                                                             BorderWidthBottom = 1f,
                                                                                                                                                                                             PaddingBottom = 6f,
                                                                                                                                                                                             BorderColor = Color.LIGHT_GRAY
                                                                                                                                                                                         };
-                cell = category;
-            }
             table.AddCell(cell);
-            {
-                var category = new PdfPCell(new Phrase(jobListing.DatePostedFormatted, new Font(Font.HELVETICA, 9, Font.NORMAL, Color.DARK_GRAY))) {
+            cell = new PdfPCell(new Phrase(jobListing.DatePostedFormatted, new Font(Font.HELVETICA, 9, Font.NORMAL, Color.DARK_GRAY))) {
                                                                                                                                                      VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                                      BorderWidth = 0f,
                                                                                                                                                      BorderWidthBottom = 1f,
                                                                                                                                                      PaddingBottom = 6f,
                                                                                                                                                      BorderColor = Color.LIGHT_GRAY
                                                                                                                                                  };
-                cell = category;
-            }
             table.AddCell(cell);
-            {
-                var category = new PdfPCell(new Phrase("", new Font(Font.HELVETICA, 10, Font.BOLD, Color.DARK_GRAY))) {
+            cell = new PdfPCell(new Phrase("", new Font(Font.HELVETICA, 10, Font.BOLD, Color.DARK_GRAY))) {
                                                                                                                              VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                              BorderWidth = 0f,
                                                                                                                              PaddingBottom = 6f,
                                                                                                                              BorderColor = Color.LIGHT_GRAY
                                                                                                                          };
-                cell = category;
-            }
             table.AddCell(cell);
-            {
-                var category = new PdfPCell(new Phrase("", new Font(Font.HELVETICA, 10, Font.NORMAL, Color.DARK_GRAY))) {
+            cell = new PdfPCell(new Phrase("", new Font(Font.HELVETICA, 10, Font.NORMAL, Color.DARK_GRAY))) {
                                                                                                                              VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                              BorderWidth = 0f,
                                                                                                                              PaddingBottom = 6f,
                                                                                                                              BorderColor = Color.LIGHT_GRAY
                                                                                                                          };
-                cell = category;
-            }
             table.AddCell(cell);
             document.Add(table);
 
@@ -340,25 +279,21 @@ namespace AlteLor.Modules.RalbeVik.Components {
                                              LockedWidth = true,
                                              SpacingBefore = 30f
                                          };
-                var jobListingCategory = new PdfPCell(new Phrase(listingCategory.Category, new Font(Font.HELVETICA, 13, Font.BOLD, Color.DARK_GRAY))) {
+                cell = new PdfPCell(new Phrase(listingCategory.Category, new Font(Font.HELVETICA, 13, Font.BOLD, Color.DARK_GRAY))) {
                                                                                                                                                          VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                                          BorderWidth = 0f,
                                                                                                                                                          BorderWidthBottom = 1f,
                                                                                                                                                          PaddingBottom = 3f,
                                                                                                                                                          BorderColor = Color.LIGHT_GRAY
                                                                                                                                                      };
-                cell = jobListingCategory;
                 table.AddCell(cell);
                 var contentValue = HtmlRemoval.ConvertSpecialCharaters(HtmlRemoval.StripTagsCharArray(System.Web.HttpUtility.HtmlDecode(content.ContentValue)));
-                {
-                    var listingContent = new PdfPCell(new Phrase(contentValue, new Font(Font.HELVETICA, 10, Font.NORMAL, Color.DARK_GRAY))) {
+                cell = new PdfPCell(new Phrase(contentValue, new Font(Font.HELVETICA, 10, Font.NORMAL, Color.DARK_GRAY))) {
                                                                                                                                                   VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                                   HorizontalAlignment = Element.ALIGN_LEFT,
                                                                                                                                                   BorderWidth = 0f,
                                                                                                                                                   PaddingBottom = 3f
                                                                                                                                               };
-                    cell = listingContent;
-                }
                 table.AddCell(cell);
                 document.Add(table);
             }
