@@ -36,7 +36,7 @@ namespace AlteLor.Modules.RalbeVik
             Response.Redirect(DotNetNuke.Common.Globals.NavigateURL());
         }
 
-        #region private methodes
+        #region private methods
 
         private void LoadControls()
         {

@@ -25,13 +25,12 @@ namespace AlteLor.Modules.RalbeVik.Ajax
 		{
 			try
 			{
-				var saveCandidatesBool = false;
-				var saveCandidates = SettingController.GetByName("SaveCandidatesToDatabase", currentPortalId);
-				if (saveCandidates != null)
+				var saveCandidates = false;
+				var saveCandidatesSetting = SettingController.GetByName("SaveCandidatesToDatabase", currentPortalId);
+				if (saveCandidatesSetting != null)
 				{
-					var saveCandidatesString = saveCandidates.SettingValue;
-					saveCandidatesBool = bool.Parse(saveCandidatesString);
-					if (saveCandidatesBool)
+					saveCandidates = bool.Parse(saveCandidatesSetting.SettingValue);
+					if (saveCandidates)
 					{
 						// Save candidate
 						var candidate = new Candidate
@@ -47,8 +46,8 @@ namespace AlteLor.Modules.RalbeVik.Ajax
 
 						if (!string.IsNullOrEmpty(files))
 						{
-							var filesWithoutTrimEnd = files.TrimEnd('|');
-							var filesArray = filesWithoutTrimEnd.Split('|');
+							var trimmedFiles = files.TrimEnd('|');
+							var filesArray = trimmedFiles.Split('|');
 							foreach (var item in filesArray)
 							{
 								var candidateFile = new CandidateFile
@@ -62,7 +61,7 @@ namespace AlteLor.Modules.RalbeVik.Ajax
 					}
 				}
 
-				var listing = GenericController<Components.Domain.JobListing>.GetById(listingId);
+				var listing = GenericController<JobListing>.GetById(listingId);
 				var listingPosition = ListingPositionController.GetByJobListing(listingId, languageCode);
 				var sendEmailTo = SettingController.GetByName("SendEmailTo", currentPortalId);
 				var subject = Localization.GetString("OnlineRequestForListingNumber.Text", MiscLocalization.ResourceFile, languageCode) + " " + listing.JobListingNumber;
@@ -77,10 +76,10 @@ namespace AlteLor.Modules.RalbeVik.Ajax
 
 				EmailHandling.SendEmail(sendEmailTo.SettingValue, "", "", subject, mailBody.ToString(), files);
 
-				if (!string.IsNullOrEmpty(files) && !saveCandidatesBool)
+				if (!string.IsNullOrEmpty(files) && !saveCandidates)
 				{
-					var filesWithoutTrimEnd = files.TrimEnd('|');
-					var filesArray = filesWithoutTrimEnd.Split('|');
+					var trimmedFiles = files.TrimEnd('|');
+					var filesArray = trimmedFiles.Split('|');
 					foreach (var item in filesArray)
 					{
 						FileHandling.DeleteUnattachedFile(Convert.ToInt32(item), currentPortalId);

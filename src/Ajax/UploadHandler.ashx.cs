@@ -21,7 +21,7 @@ namespace AlteLor.Modules.RalbeVik.Ajax
                 if (postedFile != null)
                 {
                     String uniqueFileName = GetUniqueFileName(postedFile.FileName);
-                    int fileId = FileHandling.AddFile(uniqueFileName, postedFile.InputStream, false, Convert.ToInt32(portalId));
+                    int fileId = FileHandling.AddFile(uniqueFileName, postedFile.InputStream, false, portalId);
                     var fileName = FileHandling.GetFileNameWithoutExtension(uniqueFileName);
                     var newUploadedFile = new UploadResult { FileId = fileId, FileName = fileName };
                     context.Response.Write(Json.Serialize(newUploadedFile));

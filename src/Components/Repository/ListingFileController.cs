@@ -14,8 +14,7 @@ namespace AlteLor.Modules.RalbeVik.Components.Repository
         public static List<ListingFile> GetByJobListing(int jobListingId, int currentPortalId)
         {
             var listingFiles = GetAll().Where(c => (c.JobListingId == jobListingId)).ToList();
-			var files = listingFiles;
-			foreach (var listingFile in files)
+			foreach (var listingFile in listingFiles)
 			{
 				listingFile.CurrentPortalId = currentPortalId;
 			}
