@@ -47,9 +47,9 @@ public partial class EditListing : RalbeVikModuleBase
     protected void Page_Load(object sender, EventArgs e)
     {
         //we need to retrieve the coockie value directly here, since the current context doenst come yet from the redirect
-        HttpCookie languageCode = Request.Cookies["language"];
-        if (languageCode != null) {
-            this.Language = languageCode.Value;
+        HttpCookie languageCookie = Request.Cookies["language"];
+        if (languageCookie != null) {
+            this.Language = languageCookie.Value;
         }
 
         _languageCode = Request["LanguageCode"];
@@ -77,7 +77,7 @@ public partial class EditListing : RalbeVikModuleBase
 
     #endregion
 
-    #region Helper methodss
+    #region Helper methods
     private void FillControls()
     {
         ControlUtilities.FillJobTypes(ddlJobType, false, _languageCode, this.PortalId);
@@ -101,8 +101,8 @@ public partial class EditListing : RalbeVikModuleBase
 
         if (string.IsNullOrEmpty(_languageCode) || _languageCode == "-")
         {
-            Components.Domain.Setting settingQuery = SettingController.GetByName("DefaultLanguage", this.PortalId);
-            _languageCode = settingQuery.SettingValue;
+            Components.Domain.Setting defaultLanguageSetting = SettingController.GetByName("DefaultLanguage", this.PortalId);
+            _languageCode = defaultLanguageSetting.SettingValue;
         }
 
         var categories = from c in GenericController<ListingCategory>.GetAll()
@@ -275,8 +275,7 @@ public partial class EditListing : RalbeVikModuleBase
     {
         JobListing listing = GenericController<JobListing>.GetById(_id);
         GenericController<JobListing>.Delete(listing);
-        
-    #endregion
     }
+    #endregion
 }
 }

@@ -4,7 +4,7 @@ namespace AlteLor.Modules.RalbeVik
     {
         protected global::System.Web.UI.WebControls.Label lblLanguageTab;
 
-        protected global::System.Web.UI.WebControls.Label lblListingCatgegoryTab;
+        protected global::System.Web.UI.WebControls.Label lblListingCategoryTab;
 
         protected global::System.Web.UI.WebControls.Label lblJobTypeTab;
 

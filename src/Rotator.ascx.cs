@@ -28,10 +28,10 @@ namespace AlteLor.Modules.RalbeVik
             {
                 if (!IsPostBack)
                 {
-                    var c = Request.Cookies["language"];
-                    if (c != null)
+                    var languageCookie = Request.Cookies["language"];
+                    if (languageCookie != null)
                     {
-                        Language = c.Value;
+                        Language = languageCookie.Value;
                     }
 
                     LoadData();
@@ -74,11 +74,11 @@ namespace AlteLor.Modules.RalbeVik
             }
             else
             {
-                var r = new Random();
+                var random = new Random();
                 items =
                     GenericController<JobListing>.GetAll()
                         .Where(c => c.IsActive && c.PortalId == PortalId && (c.ExpirationDate.HasValue == false || (c.ExpirationDate.HasValue && DateTime.Today <= c.ExpirationDate)))
-                        .OrderBy(c => r.Next())
+                        .OrderBy(c => random.Next())
                         .Take(numberOfItems)
                         .ToList();
             }

@@ -285,13 +285,13 @@ namespace AlteLor.Modules.RalbeVik
                         lblListingGeneralData.Text = listingGeneral.GeneralValue;
                     }
 
-                    var listingCategoies = GenericController<ListingCategory>.GetAll()
+                    var listingCategories = GenericController<ListingCategory>.GetAll()
                         .Where(c => c.IsActive && c.PortalId == PortalId && c.LocalizationValue == Language).OrderBy(c => c.SortOrderId);
 
-                    foreach (var listingCategoy in listingCategoies)
+                    foreach (var listingCategory in listingCategories)
                     {
-                        var listingContent = ListingContentController.GetByJobListing(_id, listingCategoy.Id, Language);
-                        var lblCategoryName = new HtmlGenericControl("p") { InnerText = listingCategoy.Category };
+                        var listingContent = ListingContentController.GetByJobListing(_id, listingCategory.Id, Language);
+                        var lblCategoryName = new HtmlGenericControl("p") { InnerText = listingCategory.Category };
 
                         var lblContent = new HtmlGenericControl("p") { InnerHtml = Server.HtmlDecode(listingContent.ContentValue) };
                         var linebreak = new HtmlGenericControl("p") { InnerHtml = "<br /><br />" };
@@ -319,9 +319,9 @@ namespace AlteLor.Modules.RalbeVik
                             var portalSetting = new PortalSettings(CurrentPortalId);
 
                             var parameters = new List<string> { "lid=" + _id.ToString(CultureInfo.InvariantCulture) };
-                            var @default = portalSetting.DefaultPortalAlias;
+                            var defaultPortalAlias = portalSetting.DefaultPortalAlias;
                             var aliasController = new PortalAliasController();
-                            portalSetting.PortalAlias = aliasController.GetPortalAlias(@default, CurrentPortalId);
+                            portalSetting.PortalAlias = aliasController.GetPortalAlias(defaultPortalAlias, CurrentPortalId);
 
                             _url = Globals.NavigateURL(Convert.ToInt32(SettingController.GetByName("JobListingViewTab", CurrentPortalId).SettingValue), false, portalSetting, "", parameters.ToArray());
                             _shareNoteTwitter = Localization.GetString("lblLookAtThisJob.Text", LocalResourceFile);

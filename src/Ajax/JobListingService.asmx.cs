@@ -25,20 +25,20 @@ namespace AlteLor.Modules.RalbeVik.Ajax
         [WebMethod]
         public List<JobListing> GetListingsToEdit(int moduleId, string tabName, string languageCode, int currentPortalId)
         {
-            List<JobListing> jobListingToEdit;
+            List<JobListing> jobListingsToEdit;
             //load jobListing based on languageCode
             if (!string.IsNullOrEmpty(languageCode) && languageCode != "-")
             {
                 var listingPositions = GenericController<ListingPosition>.GetAll().Where(c => c.LocalizationValue == languageCode);
-                jobListingToEdit =
+                jobListingsToEdit =
                     listingPositions.Select(
                         listingPosition => JobListingController.GetById(listingPosition.JobListingId, moduleId)).Where(
                             jobListing => jobListing != null).ToList();
-                jobListingToEdit.ForEach(jobListing => jobListing.LocalizationValue = languageCode);
+                jobListingsToEdit.ForEach(jobListing => jobListing.LocalizationValue = languageCode);
             }
             else
                 //load all jobListing
-                jobListingToEdit =
+                jobListingsToEdit =
                     JobListingController.GetAll(moduleId, currentPortalId).ToList();
             //update JSON data in Edit Grid
             var dateFormatSetting = SettingController.GetByName("DateFormat", currentPortalId);
@@ -47,7 +47,7 @@ namespace AlteLor.Modules.RalbeVik.Ajax
             if (dateFormatSetting != null)
                 currentDateFormat = dateFormatSetting.SettingValue;
 
-            foreach (var jobListing in jobListingToEdit)
+            foreach (var jobListing in jobListingsToEdit)
             {
 
                 jobListing.DateFormat = currentDateFormat;
@@ -56,7 +56,7 @@ namespace AlteLor.Modules.RalbeVik.Ajax
                 jobListing.CopyButton = jobListing.CopyButton.Replace("title='Copy'", "title='" + Localization.GetString("Copy.Text", MiscLocalization.ResourceFile, languageCode) + "'");
                 jobListing.EditButton = jobListing.EditButton.Replace("title='Edit'", "title='" + Localization.GetString("Edit.Text", MiscLocalization.ResourceFile, languageCode) + "'").Replace("/Home/", "/" + tabName + "/");
             }
-            return jobListingToEdit;
+            return jobListingsToEdit;
         }
 
         [WebMethod]

@@ -60,11 +60,11 @@ namespace AlteLor.Modules.RalbeVik.Ajax
         [WebMethod]
         public bool Delete(int jobTypeId)
         {
-            var jobType = GenericController<JobListing>.GetAll().Where(j => j.JobTypeId == jobTypeId && j.IsActive);
-            if (!jobType.Any())
+            var items = GenericController<JobListing>.GetAll().Where(j => j.JobTypeId == jobTypeId && j.IsActive);
+            if (!items.Any())
             {
-                var jobTypes = GenericController<JobType>.GetById(jobTypeId);
-                GenericController<JobType>.Delete(jobTypes);
+                var jobType = GenericController<JobType>.GetById(jobTypeId);
+                GenericController<JobType>.Delete(jobType);
                 return true;
             }
             return false;

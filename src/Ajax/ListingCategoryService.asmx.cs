@@ -65,9 +65,9 @@ namespace AlteLor.Modules.RalbeVik.Ajax
         [WebMethod]
         public void Delete(int listingCategoryId)
         {
-            var jobListingCategory = GenericController<ListingCategory>.GetById(listingCategoryId);
-            jobListingCategory.IsActive = false;
-            GenericController<ListingCategory>.Update(jobListingCategory);
+            var listingCategory = GenericController<ListingCategory>.GetById(listingCategoryId);
+            listingCategory.IsActive = false;
+            GenericController<ListingCategory>.Update(listingCategory);
         }
     }
 }

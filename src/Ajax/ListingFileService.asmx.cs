@@ -60,13 +60,13 @@ namespace AlteLor.Modules.RalbeVik.Ajax
         [WebMethod]
         public void Delete(int listingFileId)
         {
-            var fileListing = GenericController<ListingFile>.GetById(listingFileId);
+            var listingFile = GenericController<ListingFile>.GetById(listingFileId);
 
             ////delete uploaded file from database and hard drive
-            if (fileListing != null)
+            if (listingFile != null)
             {
-                FileHandling.DeleteFile(Convert.ToInt32(fileListing.FileUrl.Replace("FileID=", "")));
-                GenericController<ListingFile>.Delete(fileListing);
+                FileHandling.DeleteFile(Convert.ToInt32(listingFile.FileUrl.Replace("FileID=", "")));
+                GenericController<ListingFile>.Delete(listingFile);
 
             }
         }

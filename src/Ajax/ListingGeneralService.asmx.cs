@@ -26,18 +26,18 @@ namespace AlteLor.Modules.RalbeVik.Ajax
             UserInfo objUser = UserController.GetUserByName(User.Identity.Name);
             int userId = objUser.UserID;
 
-            var jobListingGeneral = ListingGeneralController.GetByLanguage(currentPortalId, languageCode);
+            var listingGeneral = ListingGeneralController.GetByLanguage(currentPortalId, languageCode);
             //replace back tilde `  to '
-            jobListingGeneral.GeneralValue = content.Replace("`", "'");
-            jobListingGeneral.LastModifiedByUserId = userId;
-            GenericController<ListingGeneral>.Update(jobListingGeneral);
+            listingGeneral.GeneralValue = content.Replace("`", "'");
+            listingGeneral.LastModifiedByUserId = userId;
+            GenericController<ListingGeneral>.Update(listingGeneral);
         }
 
         [WebMethod]
         public string GetData(string languageCode, int currentPortalId)
         {
-            var jobListingGeneral = ListingGeneralController.GetByLanguage(currentPortalId, languageCode);
-            return jobListingGeneral.GeneralValue;
+            var listingGeneral = ListingGeneralController.GetByLanguage(currentPortalId, languageCode);
+            return listingGeneral.GeneralValue;
         }
     }
 }

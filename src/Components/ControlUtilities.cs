@@ -218,10 +218,10 @@ namespace AlteLor.Modules.RalbeVik.Components
             foreach (var result in data)
             {
                 var listingPositions = ListingPositionController.GetByJobListing(result.Id);
-                var ListingPosition = listingPositions.FirstOrDefault(c => c.LocalizationValue == languageCode);
-                var Position = ListingPosition != null ? ListingPosition.Position : "";
+                var listingPosition = listingPositions.FirstOrDefault(c => c.LocalizationValue == languageCode);
+                var position = listingPosition != null ? listingPosition.Position : "";
 
-                dropDownList.Items.Add(new ListItem(result.JobListingNumber + " (" + Position + ")", result.Id.ToString(CultureInfo.InvariantCulture)));
+                dropDownList.Items.Add(new ListItem(result.JobListingNumber + " (" + position + ")", result.Id.ToString(CultureInfo.InvariantCulture)));
 
             }
         }

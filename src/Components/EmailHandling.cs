@@ -17,9 +17,9 @@ namespace AlteLor.Modules.RalbeVik.Components
             {
                 String allLinkedFiles = files.TrimEnd('|');
                 
-                string[] filesIds = allLinkedFiles.Split('|');
+                string[] fileIds = allLinkedFiles.Split('|');
                     
-                string[] attachmentFiles = filesIds.Select(filId => FileHandling.GetPhysicalPath(Convert.ToInt32(filId))).ToArray();
+                string[] attachmentFiles = fileIds.Select(fileId => FileHandling.GetPhysicalPath(Convert.ToInt32(fileId))).ToArray();
 
                 error = Mail.SendMail(Host.HostEmail, sendToAddress, ccAddress, bccAddress, MailPriority.Normal, subject, MailFormat.Text, System.Text.Encoding.UTF8, mailBody, attachmentFiles,
                       Host.SMTPServer, "1", Host.SMTPUsername, Host.SMTPPassword, Host.EnableSMTPSSL);

@@ -22,13 +22,13 @@ namespace AlteLor.Modules.RalbeVik.Components
         public static byte[] GetDataAsRaw(JobListing jobListing, string languageCode)
         {
             Document document = new Document(PageSize.A4, 0, 0, 20, 0);
-            StreamHelper sH = new StreamHelper();
+            StreamHelper stream = new StreamHelper();
 
-            PdfWriter.GetInstance(document, sH);
+            PdfWriter.GetInstance(document, stream);
 
             FillJobListingDocument(document, jobListing, languageCode);
 
-            return sH.GetBuffer();
+            return stream.GetBuffer();
         }
 
         private static void FillJobListingDocument(Document document, JobListing jobListing, string languageCode)

@@ -287,7 +287,7 @@ namespace AlteLor.Modules.RalbeVik.Components {
                                                                                                                                                          BorderColor = Color.LIGHT_GRAY
                                                                                                                                                      };
                 table.AddCell(cell);
-                var contentValue = HtmlRemoval.ConvertSpecialCharaters(HtmlRemoval.StripTagsCharArray(System.Web.HttpUtility.HtmlDecode(content.ContentValue)));
+                var contentValue = HtmlRemoval.ConvertSpecialCharacters(HtmlRemoval.StripTagsCharArray(System.Web.HttpUtility.HtmlDecode(content.ContentValue)));
                 cell = new PdfPCell(new Phrase(contentValue, new Font(Font.HELVETICA, 10, Font.NORMAL, Color.DARK_GRAY))) {
                                                                                                                                                   VerticalAlignment = Element.ALIGN_TOP,
                                                                                                                                                   HorizontalAlignment = Element.ALIGN_LEFT,

@@ -12,14 +12,14 @@ using iTextSharp.text.pdf;
 namespace AlteLor.Modules.RalbeVik.Components {
     public class PdfHandling {
         public static Dictionary<string, string> GetFormFieldNames(string pdfPath) {
-            var returnValues = new Dictionary<string, string>();
+            var fieldNames = new Dictionary<string, string>();
             // read the PDF
             var reader = new PdfReader(pdfPath);
             foreach (System.Collections.DictionaryEntry field in reader.AcroFields.Fields) {
-                returnValues.Add(field.Key.ToString(), string.Empty);
+                fieldNames.Add(field.Key.ToString(), string.Empty);
             }
             reader.Close();
-            return returnValues;
+            return fieldNames;
         }
 
         // http://itextsharp.sourceforge.net/examples/
@@ -28,8 +28,8 @@ namespace AlteLor.Modules.RalbeVik.Components {
             var reader = new PdfReader(pdfPath);
             var stamper = new PdfStamper(reader, ms);
             var form = stamper.AcroFields;
-            foreach (var s in formFieldMap.Keys) {
-                form.SetField(s, formFieldMap[s]);
+            foreach (var fieldName in formFieldMap.Keys) {
+                form.SetField(fieldName, formFieldMap[fieldName]);
             }
             // flatten form
             stamper.FormFlattening = true;

@@ -4,7 +4,7 @@
     <asp:Label ID="lblError" runat="server" CssClass="dnnFormMessage dnnFormError" style="display: none" />
     <ul class="ListingSettingTabs">
         <li><a href="#rvLanguageTab" onclick="return RalbeVikListingSetting.showTab('rvLanguageTab');"><asp:Label ID="lblLanguageTab" runat="server" resourcekey="lblLanguageTab" /></a></li>
-        <li><a href="#rvListingCategoryTab" onclick="return RalbeVikListingSetting.showTab('rvListingCategoryTab');"><asp:Label ID="lblListingCatgegoryTab" runat="server" resourcekey="lblListingCatgegoryTab" /></a></li>
+        <li><a href="#rvListingCategoryTab" onclick="return RalbeVikListingSetting.showTab('rvListingCategoryTab');"><asp:Label ID="lblListingCategoryTab" runat="server" resourcekey="lblListingCategoryTab" /></a></li>
         <li><a href="#rvJobTypeTab" onclick="return RalbeVikListingSetting.showTab('rvJobTypeTab');"><asp:Label ID="lblJobTypeTab" runat="server" resourcekey="lblJobTypeTab" /></a></li>
         <li><a href="#rvJobCategoryTab" onclick="return RalbeVikListingSetting.showTab('rvJobCategoryTab');"><asp:Label ID="lblJobCategoryTab" runat="server" resourcekey="lblJobCategoryTab" /></a></li>
         <li><a href="#rvAreaCodeTab" onclick="return RalbeVikListingSetting.showTab('rvAreaCodeTab');"><asp:Label ID="lblAreaCodeTab" runat="server" resourcekey="lblAreaCodeTab" /></a></li>

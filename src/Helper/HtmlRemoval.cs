@@ -13,21 +13,21 @@ namespace AlteLor.Modules.RalbeVik.Helper
             var arrayIndex = 0;
             var inside = false;
 
-            foreach (var let in source)
+            foreach (var character in source)
             {
-                if (let == '<')
+                if (character == '<')
                 {
                     inside = true;
                     continue;
                 }
-                if (let == '>')
+                if (character == '>')
                 {
                     inside = false;
                     continue;
                 }
                 if (!inside)
                 {
-                    array[arrayIndex] = let;
+                    array[arrayIndex] = character;
                     arrayIndex++;
                 }
             }
@@ -37,7 +37,7 @@ namespace AlteLor.Modules.RalbeVik.Helper
         /// <summary>
         /// Turns the HTML character references left in the text into plain characters.
         /// </summary>
-        public static string ConvertSpecialCharaters(string source)
+        public static string ConvertSpecialCharacters(string source)
         {
             return HttpUtility.HtmlDecode(source);
         }

@@ -24,7 +24,7 @@ namespace AlteLor.Modules.RalbeVik.Components.Domain
         private string _copyButton;
 
         private bool _isActiveMessage;
-        private string _activeMesssage;
+        private string _activeMessage;
 
         private string _localizationValue;
 
@@ -119,16 +119,16 @@ namespace AlteLor.Modules.RalbeVik.Components.Domain
         {
             get
             {
-                if (_isActiveMessage || !String.IsNullOrEmpty(_activeMesssage)) return _activeMesssage;
+                if (_isActiveMessage || !String.IsNullOrEmpty(_activeMessage)) return _activeMessage;
                 
-                _activeMesssage = IsActive ? Localization.GetString("Yes.Text", MiscLocalization.ResourceFile) : Localization.GetString("No.Text", MiscLocalization.ResourceFile);
+                _activeMessage = IsActive ? Localization.GetString("Yes.Text", MiscLocalization.ResourceFile) : Localization.GetString("No.Text", MiscLocalization.ResourceFile);
 
-                return _activeMesssage;
+                return _activeMessage;
             }
             set
             {
                 _isActiveMessage = true;
-                _activeMesssage = value;
+                _activeMessage = value;
             }
         }
 

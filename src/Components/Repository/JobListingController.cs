@@ -33,8 +33,8 @@ namespace AlteLor.Modules.RalbeVik.Components.Repository
 
         public static List<JobListing> GetAll(string languageCode, int currentPortalId)
         {
-            var jobListingContents = GetAll().Where(c => c.PortalId == currentPortalId);
-            return jobListingContents.Select(
+            var jobListings = GetAll().Where(c => c.PortalId == currentPortalId);
+            return jobListings.Select(
                 jobListing => new
                 {
                     jobListing,
