@@ -82,12 +82,12 @@ namespace AlteLor.Modules.RalbeVik.Ajax
             var language = GenericController<Language>.GetById(languageId);
             var listingGeneral = ListingGeneralController.GetByLanguage(currentPortalId, language.LocalizationValue);
             //check is language been used anywhere
-            var languageActive = ListingCategoryController.IsActive(language.LocalizationValue, currentPortalId);
+            var languageUsedInListingCategory = ListingCategoryController.IsActive(language.LocalizationValue, currentPortalId);
             var languageUsedInType = JobTypeController.Exist(language.LocalizationValue, currentPortalId);
             var languageUsedInCategory = JobCategoryController.Exist(language.LocalizationValue, currentPortalId);
             var languageUsedInAreaCode = AreaCodeController.Exist(language.LocalizationValue, currentPortalId);
 
-            if (languageActive == false && languageUsedInType == false && languageUsedInCategory == false && languageUsedInAreaCode == false)
+            if (languageUsedInListingCategory == false && languageUsedInType == false && languageUsedInCategory == false && languageUsedInAreaCode == false)
             {
                 if (listingGeneral != null)
                 {
